@@ -9,9 +9,6 @@ using SQLite.Net.Platform.WindowsPhone8;
 using Windows.Storage;
 using SQLiteNetExtensions.Extensions;
 using DraviTor;
-using Microsoft.Phone.Scheduler;
-using Windows.Storage.FileProperties;
-using Windows.ApplicationModel;
 using SQLiteNetExtensions.Attributes;
 using SQLite.Net.Attributes;
 using SQLite.Net.Interop;
@@ -49,8 +46,30 @@ namespace DraviTor.ViewModel
                 {
                     using (dbConn = new SQLiteConnection(new SQLitePlatformWP8(), DB_PATH))
                     {
-                        // Only the Aula table is created here.
+                        // Every table the app reads or writes.
                         dbConn.CreateTable<Aula>();
+                        dbConn.CreateTable<Professor>();
+                        dbConn.CreateTable<Alumne>();
+                        dbConn.CreateTable<Nivell>();
+                        dbConn.CreateTable<FormaPagament>();
+                        dbConn.CreateTable<Activitat>();
+                        dbConn.CreateTable<ActivitatAula>();
+                        dbConn.CreateTable<ActivitatProfessor>();
+                        dbConn.CreateTable<ActivitatAlumne>();
+
+                        // The payment plans and levels a new activity must pick. The plans take ids 1
+                        // to 5, the ids that ResetActivitatAlumnePagamentByFormaPagament reads.
+                        dbConn.RunInTransaction(() =>
+                        {
+                            dbConn.Insert(new FormaPagament(1, "Mensual"));
+                            dbConn.Insert(new FormaPagament(2, "Bimestral"));
+                            dbConn.Insert(new FormaPagament(3, "Trimestral"));
+                            dbConn.Insert(new FormaPagament(6, "Semestral"));
+                            dbConn.Insert(new FormaPagament(12, "Anual"));
+                            dbConn.Insert(new Nivell("Iniciació", null));
+                            dbConn.Insert(new Nivell("Intermedi", null));
+                            dbConn.Insert(new Nivell("Avançat", null));
+                        });
                     }
                 }
                 // Also returns true when the file already existed and nothing was created.

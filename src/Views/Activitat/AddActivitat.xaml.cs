@@ -86,17 +86,17 @@ namespace DraviTor.Views.Activitat
             // screen is opened.
             if (newactivitat.Aulas == null)
             {
-                newactivitat.Aulas = new List<Aula>();
+                newactivitat.Aulas = new List<Model.Aula>();
             }
 
             if (newactivitat.Professors == null)
             {
-                newactivitat.Professors = new List<Professor>();
+                newactivitat.Professors = new List<Model.Professor>();
             }
 
             if (newactivitat.Alumnes == null)
             {
-                newactivitat.Alumnes = new List<Alumne>();
+                newactivitat.Alumnes = new List<Model.Alumne>();
             }
 
             // activitat=1 marks a return from a selection screen that passed the half-filled

@@ -6,10 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using SQLiteNetExtensions.Extensions;
-using SQLite.Net.Async;
 using SQLite.Net;
 using SQLite.Net.Attributes;
 using DraviTor.Views;
@@ -25,7 +23,7 @@ namespace DraviTor.Views
         /// </summary>
         private int Selected_ActivitatId = 0;
         DatabaseHelperClass Db_Helper = new DatabaseHelperClass();
-        Activitat currentActivitat = new Activitat();
+        Model.Activitat currentActivitat = new Model.Activitat();
 
         // Llistes (per convertir el string en mesos, perquè la seva forma original estaria gravada en un camp únic separat per ";"
         private List<string> listMesos = new List<string>();
@@ -102,7 +100,7 @@ namespace DraviTor.Views
             var alumnes = currentActivitat.Alumnes;
             // Payment state is not stored on the student but per student and activity, so it is
             // read for each one before binding.
-            foreach (Alumne a in alumnes)
+            foreach (Model.Alumne a in alumnes)
             {
                 a.HaPagat = Db_Helper.ReadHaPagat(a.Id, currentActivitat.Id);
             }
@@ -135,7 +133,7 @@ namespace DraviTor.Views
         /// </summary>
         private void txtNom_Click(object sender, RoutedEventArgs e)
         {
-            Alumne selectedAlumne = (sender as ToggleSwitch).DataContext as Alumne;
+            Model.Alumne selectedAlumne = (sender as ToggleSwitch).DataContext as Model.Alumne;
             // UpdateHaPagat gets only the two ids, with no new value, so the stored flag follows
             // whatever that method does rather than the switch's position.
             Db_Helper.UpdateHaPagat(selectedAlumne.Id, currentActivitat.Id);

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using DraviTor.Model;
 using DraviTor.ViewModel;
 using System.Collections.ObjectModel;
@@ -19,7 +17,7 @@ namespace DraviTor.Views.Activitat
         /// Replaced on every load by the full list read from the database, so the starting value is
         /// only a placeholder until Loaded runs.
         /// </summary>
-        ObservableCollection<Alumne> DB_AlumnesList = new ObservableCollection<Alumne>();
+        ObservableCollection<Model.Alumne> DB_AlumnesList = new ObservableCollection<Model.Alumne>();
         /// <summary>
         /// Stays a new, unsaved activity (Id 0) unless the page was opened with activitat=1 and
         /// navigation data; that Id later decides whether to return to the add or the update page.
@@ -104,7 +102,7 @@ namespace DraviTor.Views.Activitat
 
         private void lbAlumnes_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            Alumne listitem = lbAlumnes.SelectedItem as Alumne;
+            Model.Alumne listitem = lbAlumnes.SelectedItem as Model.Alumne;
             if (listitem != null)
             {
                 if (listitem.CheckboxState == false)

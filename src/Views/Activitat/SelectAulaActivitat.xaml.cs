@@ -5,9 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using DraviTor.Model;
 using DraviTor.ViewModel;
 
@@ -15,7 +13,7 @@ namespace DraviTor.Views.Activitat
 {
     public partial class SelectAulaActivitat : PhoneApplicationPage
     {
-        ObservableCollection<Aula> DB_AulesList = new ObservableCollection<Aula>();
+        ObservableCollection<Model.Aula> DB_AulesList = new ObservableCollection<Model.Aula>();
         /// <summary>
         /// Kept as an empty activity with Id 0 unless activitat=1 brings one in as navigation data;
         /// the Id later picks the page to return to.
@@ -99,7 +97,7 @@ namespace DraviTor.Views.Activitat
 
         private void lbAules_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            Aula listitem = lbAules.SelectedItem as Aula;
+            Model.Aula listitem = lbAules.SelectedItem as Model.Aula;
             if (listitem != null)
             {
                 if (listitem.CheckboxState == false)

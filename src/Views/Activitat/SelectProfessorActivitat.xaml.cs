@@ -4,9 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using DraviTor.Model;
 using DraviTor.ViewModel;
 using Microsoft.Phone.Controls;
@@ -15,7 +13,7 @@ namespace DraviTor.Views.Activitat
 {
     public partial class SelectProfessorActivitat : PhoneApplicationPage
     {
-        ObservableCollection<Professor> DB_ProfessorsList = new ObservableCollection<Professor>();
+        ObservableCollection<Model.Professor> DB_ProfessorsList = new ObservableCollection<Model.Professor>();
         /// <summary>
         /// An empty activity with Id 0 unless activitat=1 supplies one as navigation data; its Id
         /// later chooses the return page.
@@ -104,7 +102,7 @@ namespace DraviTor.Views.Activitat
         /// </summary>
         private void lbProfessors_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            Professor listitem = lbProfessors.SelectedItem as Professor;
+            Model.Professor listitem = lbProfessors.SelectedItem as Model.Professor;
             if (listitem != null)
             {
                 if (listitem.CheckboxState == false)

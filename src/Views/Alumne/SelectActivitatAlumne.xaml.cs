@@ -5,9 +5,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using DraviTor.Model;
 using DraviTor.ViewModel;
 
@@ -21,7 +19,7 @@ namespace DraviTor.Views.Activitat
         /// Stays a new, unsaved student (Id 0) unless the page was opened with alumne=1 and
         /// navigation data; that Id later picks the add or the update page to return to.
         /// </summary>
-        Alumne alu = new Alumne();
+        Model.Alumne alu = new Model.Alumne();
 
         public SelectActivitatAlumne()
         {
@@ -58,7 +56,7 @@ namespace DraviTor.Views.Activitat
 
                         if (obj != null)
                         {
-                            alu = (Alumne)obj;
+                            alu = (Model.Alumne)obj;
 
                             foreach (var activitat in alu.Activitats)
                             {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using DraviTor.Resources;
 using DraviTor.ViewModel;
 using DraviTor.Model;
 using System.Text.RegularExpressions;

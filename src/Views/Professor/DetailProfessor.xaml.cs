@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using SQLiteNetExtensions.Extensions;
-using SQLite.Net.Async;
 using SQLite.Net;
 using SQLite.Net.Attributes;
 using DraviTor.Views.Professor;

@@ -8,10 +8,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
-using Windows.UI.Popups;
 
 namespace DraviTor.Views.Activitat
 {
