@@ -525,7 +525,7 @@ namespace DraviTor.ViewModel
         }
 
         /// <summary>
-        /// Clears only DataPagament on every link row. Pagat keeps its stored value.
+        /// Clears Pagat and DataPagament on every link row.
         /// </summary>
         public void ResetActivitatAlumnePagament()
         {
@@ -534,6 +534,7 @@ namespace DraviTor.ViewModel
                 List<ActivitatAlumne> actAlumneList = dbConn.Query<ActivitatAlumne>("select * from ActivitatAlumne");
                 foreach (ActivitatAlumne act in actAlumneList)
                 {
+                    act.Pagat = 0;
                     act.DataPagament = "";
                 }
                 dbConn.RunInTransaction(() =>

@@ -276,9 +276,7 @@ namespace DraviTor.Views.Activitat
             if (result == MessageBoxResult.Cancel)
                 return;
 
-            // When the page was opened from a picker return, Selected_ActivitatId stays 0. In that
-            // case this deletes by id 0.
-            Db_Helper.DeleteActivitat(Selected_ActivitatId);
+            Db_Helper.DeleteActivitat(currentActivitat.Id);
             NavigationService.Navigate(new Uri("/Views/Activitat/ReadActivitatList.xaml", UriKind.Relative));
         }
 
@@ -295,10 +293,10 @@ namespace DraviTor.Views.Activitat
         /// </summary>
         private void btnSelAules_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            long preuResult;
+            decimal preuResult;
             // Text that does not parse leaves the price null in the draft instead of blocking
             // navigation.
-            long? Preu = long.TryParse(txtPreu.Text, out preuResult) ? (long?)preuResult : (long?)null;
+            decimal? Preu = decimal.TryParse(txtPreu.Text, out preuResult) ? (decimal?)preuResult : (decimal?)null;
             Nivell selectedNivell = lbNivell.SelectedItem as Nivell;
             FormaPagament pgtSelected = lbFormaPagament.SelectedItem as FormaPagament;
 
@@ -356,8 +354,8 @@ namespace DraviTor.Views.Activitat
         /// </summary>
         private void btnSelProfessors_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            long preuResult;
-            long? Preu = long.TryParse(txtPreu.Text, out preuResult) ? (long?)preuResult : (long?)null;
+            decimal preuResult;
+            decimal? Preu = decimal.TryParse(txtPreu.Text, out preuResult) ? (decimal?)preuResult : (decimal?)null;
             Nivell selectedNivell = lbNivell.SelectedItem as Nivell;
             FormaPagament pgtSelected = lbFormaPagament.SelectedItem as FormaPagament;
 
@@ -410,8 +408,8 @@ namespace DraviTor.Views.Activitat
         /// </summary>
         private void btnSelAlumnes_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            long preuResult;
-            long? Preu = long.TryParse(txtPreu.Text, out preuResult) ? (long?)preuResult : (long?)null;
+            decimal preuResult;
+            decimal? Preu = decimal.TryParse(txtPreu.Text, out preuResult) ? (decimal?)preuResult : (decimal?)null;
             Nivell selectedNivell = lbNivell.SelectedItem as Nivell;
             FormaPagament pgtSelected = lbFormaPagament.SelectedItem as FormaPagament;
 

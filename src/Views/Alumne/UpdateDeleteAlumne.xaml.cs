@@ -38,9 +38,6 @@ namespace DraviTor.Views.Alumne
         {
             if (NavigationContext.QueryString.ContainsKey("SelectedAlumneID"))
             {
-                // Selected_AlumneId is set only on the database path, yet Delete uses it. On a
-                // return from the picker it keeps its value only if this page instance is the same
-                // one.
                 Selected_AlumneId = Int32.Parse(NavigationContext.QueryString["SelectedAlumneID"]);
                 currentAlumne = Db_Helper.ReadAlumne(Selected_AlumneId);
                 this.txtNom.Text = currentAlumne.Nom;
@@ -125,7 +122,7 @@ namespace DraviTor.Views.Alumne
             // the page as they were.
             MessageBoxResult result = MessageBox.Show("Estàs segur? Això eliminarà el registre", "Atenció!", MessageBoxButton.OKCancel);
             if (result == MessageBoxResult.Cancel) { return; }
-            Db_Helper.DeleteAlumne(Selected_AlumneId);
+            Db_Helper.DeleteAlumne(currentAlumne.Id);
             NavigationService.Navigate(new Uri("/Views/Alumne/ReadAlumneList.xaml", UriKind.Relative)); 
         }//fi btnDeleteAlumne_Click
 

@@ -153,9 +153,7 @@ namespace DraviTor.Views.Professor
             }
             else
             {
-                // Selected_ProfessorId is only set when arriving with SelectedProfessorID; after
-                // returning from the activitat selector it is still 0.
-                Db_Helper.DeleteProfessor(Selected_ProfessorId);
+                Db_Helper.DeleteProfessor(currentProfessor.Id);
                 NavigationService.Navigate(new Uri("/Views/Professor/ReadProfessorList.xaml", UriKind.Relative));
             }
         }
