@@ -509,6 +509,7 @@ namespace DraviTor.ViewModel
                     existingactivitat.Dia = activitat.Dia;
                     existingactivitat.Hora = activitat.Hora;
                     existingactivitat.Preu = activitat.Preu;
+                    existingactivitat.PreuTotal = activitat.PreuTotal;
                     existingactivitat.Aulas = activitat.Aulas;
                     existingactivitat.Professors = activitat.Professors;
                     // The relationship lists are replaced wholesale, and UpdateWithChildren then

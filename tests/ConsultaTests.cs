@@ -1,0 +1,51 @@
+using System.Linq;
+using Xunit;
+
+namespace DraviTor.Tests
+{
+    public class ConsultaTests : PhoneTest
+    {
+        [Fact]
+        public void CalendariShowsEachClassOnItsDaysAndOpensIt()
+        {
+            Model.Alumne anna = AddAlumne("Anna");
+            AddActivitat("Salsa", "Dilluns;Dijous", 1);
+            Model.Activitat tango = AddActivitat("Tango", "Dimarts", 1, anna);
+            Tap("btnCalendari");
+            Assert.Single(Rows("lbDilluns"));
+            Assert.Single(Rows("lbDijous"));
+            Assert.Single(Rows("lbDimarts"));
+            Assert.Empty(Rows("lbDimecres"));
+
+            Open("/Views/Alumne/ReadAlumneList.xaml");
+            Press("listBoxobj", 0);
+            Assert.Empty(Rows("lbDilluns"));
+            Assert.Single(Rows("lbDimarts"));
+            Tap("lbDimarts", 0);
+            Assert.Equal("/Views/Activitat/DetailActivitat.xaml?SelectedActivitatID=" + tango.Id, Uri);
+            Assert.Equal("Tango", Text("txtNom"));
+        }
+
+        [Fact]
+        public void EstadistiquesRankClassesByStudentsAndLevelsByClasses()
+        {
+            Tap("btnEstadistiques");
+            Assert.Equal("No hi ha cap activitat", Text("txtNivell"));
+            Assert.Empty(Rows("lbActivitats"));
+
+            Model.Alumne[] alumnes = Enumerable.Range(1, 6).Select(i => AddAlumne("Alumne " + i)).ToArray();
+            for (int i = 0; i < 7; i++)
+            {
+                Model.Activitat activitat = AddActivitat("Classe " + i, "Dilluns", 1, alumnes.Take((i * 4) % 7).ToArray());
+                if (i < 4)
+                {
+                    activitat.NivellId = 2;
+                    Db.UpdateActivitat(activitat);
+                }
+            }
+            Open("/Views/Estadistiques/ReadEstadistiques.xaml");
+            Assert.Equal(new[] { "Classe 5 | 6", "Classe 3 | 5", "Classe 1 | 4", "Classe 6 | 3", "Classe 4 | 2" }, Rows("lbActivitats"));
+            Assert.Equal("Intermedi", Text("txtNivell"));
+        }
+    }
+}
