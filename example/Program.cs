@@ -84,7 +84,9 @@ namespace ConsolePhone
             if (command == "press" && element is ItemsControl && ((ItemsControl)element).ItemTemplate != null)
             {
                 ItemsControl list = (ItemsControl)element;
-                return Rows(list, rest, i => list.ItemTemplate.Press(list.Items[i]));
+                bool pressed = true;
+                string error = Rows(list, rest, i => pressed = list.ItemTemplate.Press(list.Items[i]));
+                return error ?? (pressed ? null : "Les files de " + list.Name + " no tenen cap botó");
             }
             if (command == "type" && element is TextBox)
             {

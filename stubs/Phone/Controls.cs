@@ -14,8 +14,7 @@ namespace System.Windows.Controls
 
     public enum SelectionMode
     {
-        Single = 0,
-        Multiple = 1
+        Single = 0
     }
 
     public class TextBox : FrameworkElement
@@ -124,7 +123,6 @@ namespace System.Windows.Controls.Primitives
                 List<object> items = Items;
                 return SelectedIndex >= 0 && SelectedIndex < items.Count ? items[SelectedIndex] : null;
             }
-            set { SelectedIndex = Items.IndexOf(value); }
         }
 
         /// <summary>

@@ -39,7 +39,6 @@ namespace SQLiteNetExtensions.Attributes
     [Flags]
     public enum CascadeOperation
     {
-        None = 0,
         All = 7
     }
 
