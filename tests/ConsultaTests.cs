@@ -34,17 +34,22 @@ namespace DraviTor.Tests
             Assert.Empty(Rows("lbActivitats"));
 
             Model.Alumne[] alumnes = Enumerable.Range(1, 6).Select(i => AddAlumne("Alumne " + i)).ToArray();
-            for (int i = 0; i < 7; i++)
+            foreach (int count in new[] { 0, 2, 1 })
             {
-                Model.Activitat activitat = AddActivitat("Classe " + i, "Dilluns", 1, alumnes.Take((i * 4) % 7).ToArray());
-                if (i < 4)
-                {
-                    activitat.NivellId = 2;
-                    Db.UpdateActivitat(activitat);
-                }
+                AddActivitat("Classe " + count, "Dilluns", 1, alumnes.Take(count).ToArray());
             }
             Open("/Views/Estadistiques/ReadEstadistiques.xaml");
-            Assert.Equal(new[] { "Classe 5 | 6", "Classe 3 | 5", "Classe 1 | 4", "Classe 6 | 3", "Classe 4 | 2" }, Rows("lbActivitats"));
+            Assert.Equal(new[] { "Classe 2 | 2", "Classe 1 | 1" }, Rows("lbActivitats"));
+            Assert.Equal("Iniciació", Text("txtNivell"));
+
+            foreach (int count in new[] { 5, 4, 6, 3 })
+            {
+                Model.Activitat activitat = AddActivitat("Classe " + count, "Dilluns", 1, alumnes.Take(count).ToArray());
+                activitat.NivellId = 2;
+                Db.UpdateActivitat(activitat);
+            }
+            Open("/Views/Estadistiques/ReadEstadistiques.xaml");
+            Assert.Equal(new[] { "Classe 6 | 6", "Classe 5 | 5", "Classe 4 | 4", "Classe 3 | 3", "Classe 2 | 2" }, Rows("lbActivitats"));
             Assert.Equal("Intermedi", Text("txtNivell"));
         }
     }

@@ -98,8 +98,7 @@ namespace DraviTor.Tests
         }
 
         /// <summary>
-        /// Taps the rows whose text starts with each of names, in a picker page, and then
-        /// btnSeleccionar.
+        /// Taps the row of each of names in a picker page, then btnSeleccionar.
         /// </summary>
         protected void Select(string list, params string[] names)
         {
