@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Windows;
 using Microsoft.Phone.Controls;
+using SQLite.Net;
+using SQLite.Net.Platform.WindowsPhone8;
+using SQLiteNetExtensions.Extensions;
 using Xunit;
 
 namespace DraviTor.Tests
@@ -65,6 +68,29 @@ namespace DraviTor.Tests
             Tap("btnSeleccionar");
             Tap("btnDeleteActivitat");
             Assert.Empty(Rows("listBoxobj"));
+        }
+
+        [Fact]
+        public void ActivitatKeepsItsLevelByIdWhenALevelIdIsMissing()
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(new SQLitePlatformWP8(), App.DB_PATH))
+            {
+                conn.Delete(Db.ReadNivell(1), false);
+            }
+            Open("/Views/Activitat/AddActivitat.xaml");
+            Type("txtNom", "Salsa");
+            Find<ListPicker>("lbNivell").SelectedIndex = 1;
+            Type("txtPreu", "40");
+            Find<LongListMultiSelector>("llMes").SelectedItems.Add("Gener");
+            Find<LongListMultiSelector>("llDia").SelectedItems.Add("Dilluns");
+            Find<TimePicker>("txtHora").Value = DateTime.Today.AddHours(18);
+            Tap("btnSelAules");
+            Tap("btnSeleccionar");
+            Tap("btnAddActivitat");
+            Assert.Equal(3, Db.ReadActivitat(1).NivellId);
+
+            Open("/Views/Activitat/UpdateDeleteActivitat.xaml?SelectedActivitatID=1");
+            Assert.Equal("Avançat", ((Model.Nivell)Find<ListPicker>("lbNivell").SelectedItem).Nom);
         }
 
         [Fact]

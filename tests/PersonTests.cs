@@ -29,9 +29,9 @@ namespace DraviTor.Tests
             Assert.Equal(new[] { "Salsa", "Tango" }, Rows("listBoxobj"));
 
             Tap("btnUpdateDeleteProfessor");
+            Type("txtEmail", "joan@escola.cat");
             Tap("btnSelActivitats");
             Select("lbActivitats", "Salsa", "Swing");
-            Type("txtEmail", "joan@escola.cat");
             Tap("btnUpdateProfessor");
             Model.Professor professor = Db.ReadProfessor(1);
             Assert.Equal("joan@escola.cat", professor.Email);
@@ -63,9 +63,9 @@ namespace DraviTor.Tests
             Assert.Equal(new[] { "Tango | False" }, Rows("listBoxobj"));
 
             Tap("btnUpdateDeleteAlumne");
+            Type("txtCognoms", "Soler");
             Tap("btnSelActivitats");
             Select("lbActivitats", "Salsa");
-            Type("txtCognoms", "Soler");
             Tap("btnUpdateAlumne");
             Assert.Equal(new[] { "Anna Soler | Visible" }, Rows("listBoxobj"));
             Assert.Equal(new[] { "Salsa", "Tango" }, Db.ReadAlumne(1).Activitats.Select(a => a.Nom).OrderBy(n => n));

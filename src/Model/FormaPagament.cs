@@ -36,7 +36,7 @@ namespace DraviTor.Model
                 if (value != numMesosValue)
                 {
                     numMesosValue = value;
-                    NotifyPropertyChanged("num_mesos");
+                    NotifyPropertyChanged("NumMesos");
                 }
             }
         }

@@ -174,6 +174,7 @@ namespace DraviTor.Model
             this.Email = email;
             this.Telefon = telefon;
             this.Activitats = new List<Activitat>();
+            this.CheckboxState = chk;
             this.HaveActivitats = haveActivitats;
 
         }

@@ -42,7 +42,7 @@ namespace DraviTor.ViewModel
             {
                 // Tables are only created when the database file is missing. An existing file is
                 // left as it is, even if tables are missing from it.
-                if (!CheckFileExists(DB_PATH).Result)
+                if (!await CheckFileExists(DB_PATH))
                 {
                     using (dbConn = new SQLiteConnection(new SQLitePlatformWP8(), DB_PATH))
                     {

@@ -121,14 +121,12 @@ namespace DraviTor.Views.Activitat
                             {
 
                                 this.txtNom.Text = newactivitat.Nom;
-                                // Assumes level ids run 1, 2, 3… in the same order as the
-                                // id-sorted list, so id 3 selects index 2; a gap in the ids
-                                // selects the wrong level or throws.
-                                this.lbNivell.SelectedIndex = newactivitat.NivellId - 1;
+                                // Selects the row of the id-sorted list that holds the level's
+                                // id; an id that is not in the list leaves the picker empty.
+                                this.lbNivell.SelectedIndex = DB_NivellsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == newactivitat.NivellId);
                                 this.txtPreu.Text = newactivitat.Preu.ToString();
-                                // Same id-to-index assumption as the level picker: payment plan id
-                                // 2 selects index 1 of the id-sorted list.
-                                this.lbFormaPagament.SelectedIndex = newactivitat.FormaPagamentId - 1;
+                                // The same lookup as the level picker, by the payment plan's id.
+                                this.lbFormaPagament.SelectedIndex = DB_PagamentsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == newactivitat.FormaPagamentId);
 
                                 // Mes is a semicolon-joined string such as "Gener;Febrer", so
                                 // "Gener;Febrer".Split gives two months; empty pieces are skipped

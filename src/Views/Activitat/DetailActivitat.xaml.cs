@@ -60,8 +60,10 @@ namespace DraviTor.Views
             // "Gener", "Febrer" and an empty entry that the loop drops.
             string[] sep = currentActivitat.Mes.Split(';'); // Convertir el string en llista
 
-            // The lists are fields and are never cleared, so navigating back to this page appends
-            // the same months and days again.
+            // The lists are fields, so they are emptied first; navigating back to this page does
+            // not append the same months and days again.
+            listMesos.Clear();
+            listDies.Clear();
             foreach (string s in sep)
             {
                 if (s != "")

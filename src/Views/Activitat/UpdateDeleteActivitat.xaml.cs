@@ -29,13 +29,21 @@ namespace DraviTor.Views.Activitat
 
         private void UpdateDeleteActivitat_Loaded(object sender, RoutedEventArgs e)
         {
-            ReadAllNivellsList readNivell = new ReadAllNivellsList();
-            DB_NivellsList = readNivell.GetAllNivells();
-            lbNivell.ItemsSource = DB_NivellsList.OrderBy(i => i.Id).ToList();
+            // The pickers are filled once per page instance, so a later Loaded keeps the level
+            // and payment plan chosen.
+            if (DB_NivellsList.Count == 0)
+            {
+                ReadAllNivellsList readNivell = new ReadAllNivellsList();
+                DB_NivellsList = readNivell.GetAllNivells();
+                lbNivell.ItemsSource = DB_NivellsList.OrderBy(i => i.Id).ToList();
+            }
 
-            ReadAllFormaPagamentsList readFormaPagament = new ReadAllFormaPagamentsList();
-            DB_PagamentsList = readFormaPagament.GetAllFormaPagaments();
-            lbFormaPagament.ItemsSource = DB_PagamentsList.OrderBy(i => i.Id).ToList();
+            if (DB_PagamentsList.Count == 0)
+            {
+                ReadAllFormaPagamentsList readFormaPagament = new ReadAllFormaPagamentsList();
+                DB_PagamentsList = readFormaPagament.GetAllFormaPagaments();
+                lbFormaPagament.ItemsSource = DB_PagamentsList.OrderBy(i => i.Id).ToList();
+            }
                         
             // Loaded can fire again when the user comes back to this page. The guard keeps the
             // months from being added twice.
@@ -70,20 +78,20 @@ namespace DraviTor.Views.Activitat
 
             llDia.ItemsSource = listDies;
 
-            if (this.NavigationContext.QueryString.ContainsKey("SelectedActivitatID"))
+            // The activity is read on the first Loaded only, so a later Loaded keeps the edits
+            // made on the page.
+            if (this.NavigationContext.QueryString.ContainsKey("SelectedActivitatID") && Selected_ActivitatId == 0)
             {
                 Selected_ActivitatId = int.Parse(this.NavigationContext.QueryString["SelectedActivitatID"]);
                 currentActivitat = Db_Helper.ReadActivitat(Selected_ActivitatId);
 
                 txtNom.Text = currentActivitat.Nom;
-                // The picker list is sorted by Id, so the index NivellId - 1 matches only while
-                // the Nivell ids run 1, 2, 3… with no gaps. Id 3 selects the third row. An id of 0
-                // gives -1, which leaves the picker empty.
-                lbNivell.SelectedIndex = currentActivitat.NivellId - 1;
+                // Selects the row of the id-sorted picker list that holds the level's id. An id
+                // that is not in the list gives -1, which leaves the picker empty.
+                lbNivell.SelectedIndex = DB_NivellsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == currentActivitat.NivellId);
                 txtPreu.Text = currentActivitat.Preu.ToString();
-                // This uses the same index rule as the level picker, so FormaPagament ids must
-                // also run from 1 without gaps.
-                lbFormaPagament.SelectedIndex = currentActivitat.FormaPagamentId - 1;
+                // The same lookup as the level picker, by the payment plan's id.
+                lbFormaPagament.SelectedIndex = DB_PagamentsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == currentActivitat.FormaPagamentId);
 
                 // Months are stored as one string joined with ';', such as "Gener;Març". Each
                 // piece must match a name in listMesos exactly for the row to show as selected.
@@ -105,8 +113,8 @@ namespace DraviTor.Views.Activitat
                         llDia.SelectedItems.Add(day);
                 }
 
-                // On a later Loaded, the picker already holds a time. That time wins and is copied
-                // back into the activity instead of re-reading the stored one.
+                // A time the picker already holds wins and is copied back into the activity
+                // instead of the stored one.
                 if (string.IsNullOrEmpty(txtHora.ValueString))
                     txtHora.Value = DateTime.Parse(currentActivitat.Hora);
                 else
@@ -135,9 +143,9 @@ namespace DraviTor.Views.Activitat
                                 if (currentActivitat != null)
                                 {
                                     txtNom.Text = currentActivitat.Nom;
-                                    lbNivell.SelectedIndex = currentActivitat.NivellId - 1;
+                                    lbNivell.SelectedIndex = DB_NivellsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == currentActivitat.NivellId);
                                     txtPreu.Text = currentActivitat.Preu.ToString();
-                                    lbFormaPagament.SelectedIndex = currentActivitat.FormaPagamentId - 1;
+                                    lbFormaPagament.SelectedIndex = DB_PagamentsList.OrderBy(i => i.Id).ToList().FindIndex(i => i.Id == currentActivitat.FormaPagamentId);
 
                                     string[] mesos = currentActivitat.Mes.Split(';');
 

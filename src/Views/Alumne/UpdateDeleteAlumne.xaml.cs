@@ -132,11 +132,18 @@ namespace DraviTor.Views.Alumne
         }
 
         /// <summary>
-        /// Hands over currentAlumne itself, so fields typed but not yet saved are not copied into
-        /// it first, unlike on the add page.
+        /// Copies the typed fields into currentAlumne before handing it over, as on the add page,
+        /// so they come back filled in after the activities are chosen.
         /// </summary>
         private void btnSelActivitats_Click(object sender, RoutedEventArgs e)
         {
+            long n;
+
+            currentAlumne.Nom = txtNom.Text;
+            currentAlumne.Cognoms = txtCognoms.Text;
+            currentAlumne.Email = txtEmail.Text;
+            currentAlumne.Telefon = (long.TryParse(this.txtTelefon.Text, out n)) ? (long?)n : null;
+
             NavigationService.Navigate(new Uri("/Views/Alumne/SelectActivitatAlumne.xaml?alumne=1", UriKind.Relative).ToString(), currentAlumne);
 
         }

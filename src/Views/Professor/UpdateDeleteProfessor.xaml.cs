@@ -161,6 +161,14 @@ namespace DraviTor.Views.Professor
         // Go to Activitat select page and send the professor to retrieve back
         private void btnSelActivitats_Click(object sender, RoutedEventArgs e)
         {
+            long telefon;
+
+            // Omplir el professor amb el contingut del formulari
+            currentProfessor.Nom = txtNom.Text;
+            currentProfessor.Cognoms = txtCognoms.Text;
+            currentProfessor.Email = txtEmail.Text;
+            currentProfessor.Telefon = long.TryParse(txtTelefon.Text, out telefon) ? (long?)telefon : null;
+
             // Passar professor cap a Activitat gestió
             NavigationService.Navigate(new Uri("/Views/Professor/SelectActivitatProfessor.xaml?professor=1", UriKind.Relative).ToString(), currentProfessor);
         }
