@@ -130,10 +130,10 @@ namespace DraviTor.Views
         }
 
         /// <summary>
-        /// Despite the name, this handles the ToggleSwitch in each student row; its DataContext is
-        /// the student it was bound to.
+        /// Handles the ToggleSwitch in each student row; its DataContext is the student it was bound
+        /// to.
         /// </summary>
-        private void txtNom_Click(object sender, RoutedEventArgs e)
+        private void tsHaPagat_Click(object sender, RoutedEventArgs e)
         {
             Model.Alumne selectedAlumne = (sender as ToggleSwitch).DataContext as Model.Alumne;
             // UpdateHaPagat gets only the two ids, with no new value, so the stored flag follows

@@ -55,7 +55,7 @@ namespace DraviTor.Views.Alumne
         /// The toggle's DataContext is the activity of that row, so the payment change is written
         /// for this student and that activity only.
         /// </summary>
-        private void txtNom_Click(object sender, RoutedEventArgs e)
+        private void tsHaPagat_Click(object sender, RoutedEventArgs e)
         {
             Model.Activitat activitat = (sender as ToggleSwitch).DataContext as Model.Activitat;
             Db_Helper.UpdateHaPagat(currentAlumne.Id, activitat.Id);
