@@ -109,7 +109,7 @@ namespace DraviTor.Views
 
             // Sorted by name only for display; the paid flags set above travel with the same
             // objects.
-            lbAlumnes.ItemsSource = currentActivitat.Alumnes.OrderBy(i => (i).Nom).ToList();
+            lbAlumnes.ItemsSource = currentActivitat.Alumnes.OrderBy(i => i.Nom).ToList();
         }
 
         /// <summary>

@@ -68,8 +68,7 @@ namespace DraviTor.Views.Calendari
                     // Reads from storage only when the previous page passed no "activitats"
                     // parameter.
                     ReadAllActivitatsList viewModel = new ReadAllActivitatsList();
-                    List<Activitat> activitatsTEMP = new List<Activitat>(viewModel.GetAllActivitats());
-                    activitats = activitatsTEMP;
+                    activitats = new List<Activitat>(viewModel.GetAllActivitats());
                 }
 
                 foreach (var activitat in activitats)

@@ -82,7 +82,7 @@ namespace DraviTor.Views.Professor
             // Case-insensitive match on Nom, Cognoms, or "Nom Cognoms" joined by one space, so a
             // search like "Anna Puig" spanning both fields still matches. An empty search box
             // matches everyone.
-            listBoxobj.ItemsSource = DB_ProfessorsList.Where(w => ((w.Nom.ToUpper().Contains(SearchTextBox.Text.ToUpper()) || w.Cognoms.ToUpper().Contains(SearchTextBox.Text.ToUpper())) || ((w.Nom.ToUpper() + " " + w.Cognoms.ToUpper()).Contains(SearchTextBox.Text.ToUpper()))));
+            listBoxobj.ItemsSource = DB_ProfessorsList.Where(w => w.Nom.ToUpper().Contains(SearchTextBox.Text.ToUpper()) || w.Cognoms.ToUpper().Contains(SearchTextBox.Text.ToUpper()) || (w.Nom.ToUpper() + " " + w.Cognoms.ToUpper()).Contains(SearchTextBox.Text.ToUpper()));
         }
     }
 }
