@@ -83,7 +83,7 @@ namespace DraviTor.Views.Alumne
         private void btnAddAlumne_Click(object sender, RoutedEventArgs e)
         {
             long n;
-            ViewModel.DatabaseHelperClass db_helper1 = new ViewModel.DatabaseHelperClass();
+            ViewModel.DatabaseHelperClass Db_Helper = new ViewModel.DatabaseHelperClass();
 
             // Checks run in order and only the first failing one is shown. An empty e-mail or
             // phone passes, since both fields are optional.
@@ -109,7 +109,7 @@ namespace DraviTor.Views.Alumne
                 // The phone was already validated above, so a failed parse here only happens for
                 // empty text and stores null.
                 newalumne.Telefon = (long.TryParse(this.txtTelefon.Text, out n)) ? (long?)n : null;
-                db_helper1.Insert(newalumne);
+                Db_Helper.Insert(newalumne);
                 NavigationService.Navigate(new Uri("/Views/Alumne/ReadAlumneList.xaml", UriKind.Relative));
 
             }
